@@ -96,7 +96,8 @@ public class Mgr_Play : MonoBehaviour {
         highscore = PlayerPrefs.GetInt("my_score");
         heart = 3;
         Canvas_PlayMenu.gameObject.SetActive(false);
-        Canvas_PlayMenu.gameObject.SetActive(false);
+        Canvas_PauseMenu.gameObject.SetActive(false);
+        PlayGamesPlatform.Activate();
 
         oUser1 = Instantiate(Resources.Load("Prefabs/pfUser1")) as GameObject;
         oUser1.transform.position = new Vector3(0, 0, 0);
@@ -300,6 +301,7 @@ public class Mgr_Play : MonoBehaviour {
         }
         if (cnt_ball <= 0) {
 			AudioSource.PlayClipAtPoint (acEmpty, new Vector3 (0, 0, -14));
+			ant.SetFloat ("Punch", 0.1f);
 			trPunch.gameObject.SetActive (true);
 			goPunch = true;
 		} else {

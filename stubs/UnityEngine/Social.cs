@@ -1,0 +1,23 @@
+// Stand-in for Unity's social API: no Unity here. Social forwards to the active platform, which
+// the Play Games stand-in becomes once activated.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms {
+	public interface ILocalUser {
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+	}
+	public interface ISocialPlatform {
+		ILocalUser localUser { get; }
+		void ReportScore(long score, string board, Action<bool> callback);
+	}
+}
+
+namespace UnityEngine {
+	public static class Social {
+		public static ISocialPlatform Active { get; set; }
+		public static ILocalUser localUser { get { return Active.localUser; } }
+		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
+	}
+}
