@@ -20,7 +20,7 @@ public static class Program {
 			float seconds;
 			int n;
 			if (command == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
-				for (int i = 0; i < Math.Round(seconds / FixedStep); i++) { Engine.Frame(FixedStep); }
+				Wait(seconds);
 			} else if (command == "fire") { play.User1Fire(); }
 			else if (command == "bomb") { play.User1FireBomb(); }
 			else if (command == "pause") { play.Display_Canvas_PauseMenu(); }
@@ -45,10 +45,15 @@ public static class Program {
 		}
 	}
 
-	static Mgr_Play Load() {
+	/// <summary>Loads Play and runs its first frame.</summary>
+	public static Mgr_Play Load() {
 		Mgr_Play play = Scene.Load();
 		Engine.Frame(FixedStep);
 		return play;
+	}
+	/// <summary>Runs the player loop for that many seconds, in fixed steps.</summary>
+	public static void Wait(float seconds) {
+		for (int i = 0; i < Math.Round(seconds / FixedStep); i++) { Engine.Frame(FixedStep); }
 	}
 
 	/// <summary>The physics engine's part: zombie n is touched by the newest active object tagged tag.</summary>
@@ -68,11 +73,9 @@ public static class Program {
 		Console.WriteLine("game over menu {0}  pause menu {1}  timeScale {2}  level {3}", GameObject.Find("Canvas_PlayMenu") != null,
 			GameObject.Find("Canvas_PauseMenu") != null, Time.timeScale, Application.loadedLevelName);
 		GameObject user = GameObject.Find("pfUser1(Clone)");
-		if (user != null) {
-			Animator ant = user.GetComponent<Animator>();
-			Console.WriteLine("player  Shoot {0}  Punch {1}  punch shows {2}  aim {3:0}", ant.GetFloat("Shoot"), ant.GetFloat("Punch"),
-				user.transform.FindChild("oPunch").gameObject.activeSelf, user.transform.eulerAngles.z);
-		}
+		Animator ant = user.GetComponent<Animator>();
+		Console.WriteLine("player  Shoot {0}  Punch {1}  punch shows {2}  aim {3:0}", ant.GetFloat("Shoot"), ant.GetFloat("Punch"),
+			user.transform.FindChild("oPunch").gameObject.activeSelf, user.transform.eulerAngles.z);
 		Console.WriteLine("doors  left Open {0}  right Open {1}", Open("oDoorL"), Open("oDoorR"));
 		GameObject hit = Engine.Roots.LastOrDefault(g => g.name == "pfHit(Clone)");
 		if (hit != null) { Console.WriteLine("hit effect  layer {0}  order {1}", hit.GetComponent<Renderer>().sortingLayerName, hit.GetComponent<Renderer>().sortingOrder); }
@@ -88,6 +91,7 @@ public static class Program {
 		Transform parent = GameObject.Find(name).transform;
 		return Enumerable.Range(first, 10).Select(i => parent.FindChild(prefix + i)).Where(t => t != null && t.gameObject.activeSelf).ToArray();
 	}
-	static string Digits(string board) { return string.Join(" ", Shown(board, "Num", 0).Select(t => t.GetComponent<SpriteRenderer>().sprite.name)); }
+	/// <summary>The sprite names a digit board shows, left to right.</summary>
+	public static string Digits(string board) { return string.Join(" ", Shown(board, "Num", 0).Select(t => t.GetComponent<SpriteRenderer>().sprite.name)); }
 	static int Open(string door) { return GameObject.Find(door).GetComponent<Animator>().GetInteger("Open"); }
 }

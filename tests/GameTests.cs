@@ -12,20 +12,12 @@ public class GameTests {
 
 	static Mgr_Play Play(int best = 0) {
 		PlayerPrefs.SetInt("my_score", best);
-		Mgr_Play play = Scene.Load();
-		Engine.Frame(Step);
-		return play;
+		return Program.Load();
 	}
-	static void Wait(float seconds) { for (int i = 0; i < System.Math.Round(seconds / Step); i++) { Engine.Frame(Step); } }
 	static GameObject[] Clones(string prefab) { return Engine.Roots.Where(g => g.name == prefab + "(Clone)").ToArray(); }
 	static GameObject User() { return Clones("pfUser1").Single(); }
 	static Animator Ant() { return User().GetComponent<Animator>(); }
 	static bool Shows(string name) { return GameObject.Find(name) != null; }
-	static string Digits(string board) {
-		Transform t = GameObject.Find(board).transform;
-		return string.Join(" ", Enumerable.Range(0, 10).Select(i => t.FindChild("Num" + i))
-			.Where(s => s != null && s.gameObject.activeSelf).Select(s => s.GetComponent<SpriteRenderer>().sprite.name));
-	}
 
 	[Fact]
 	public void StartResetsThePlayAndReadsTheBest() {
@@ -44,24 +36,24 @@ public class GameTests {
 	[Fact]
 	public void ZombiesSpawnEveryTwoSecondsUpToTheCapOfTheScoreBand() {
 		Play();
-		Wait(1.9f);
+		Program.Wait(1.9f);
 		Assert.Empty(Clones("pfZombie"));
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.Single(Clones("pfZombie"));
-		Wait(12);
+		Program.Wait(12);
 		Assert.Equal(5, Clones("pfZombie").Length);
 		Mgr_Play.score = 1000;
-		Wait(4.1f);
+		Program.Wait(4.1f);
 		Assert.Equal(7, Clones("pfZombie").Length);
 	}
 
 	[Fact]
 	public void AimTurnsOneDegreeClockwiseEachFixedStepAndStopsWhilePaused() {
 		Mgr_Play play = Play();
-		Wait(0.1f);
+		Program.Wait(0.1f);
 		Assert.Equal(354f, User().transform.eulerAngles.z, 3);
 		play.Display_Canvas_PauseMenu();
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(354f, User().transform.eulerAngles.z, 3);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shows("Canvas_PauseMenu"));
@@ -79,7 +71,7 @@ public class GameTests {
 	[Fact]
 	public void FireShootsAlongTheAimThenPunchesWhenOutOfShots() {
 		Mgr_Play play = Play();
-		Wait(0.5f);
+		Program.Wait(0.5f);
 		play.User1Fire();
 		GameObject missile = Clones("pfMissile").Single();
 		Vector3 muzzle = User().transform.FindChild("Point").position;
@@ -99,9 +91,9 @@ public class GameTests {
 		Assert.Single(Clones("pfMissile"));
 		Assert.Equal(0.1f, Ant().GetFloat("Punch"));
 		Transform punch = User().transform.FindChild("oPunch");
-		Wait(0.1f);
+		Program.Wait(0.1f);
 		Assert.True(punch.gameObject.activeSelf);
-		Wait(0.02f);
+		Program.Wait(0.02f);
 		Assert.False(punch.gameObject.activeSelf);
 		User().SendMessage("PunchEnd");
 		Assert.Equal(0f, Ant().GetFloat("Punch"));
@@ -125,10 +117,10 @@ public class GameTests {
 	[Fact]
 	public void ZombiesCreepAtThePlayerAndShotsAndBombsScore() {
 		Mgr_Play play = Play();
-		Wait(6.1f);
+		Program.Wait(6.1f);
 		GameObject zombie = Clones("pfZombie")[0];
 		float before = Vector2.Distance(zombie.transform.position, Vector2.zero);
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(before - 0.16f, Vector2.Distance(zombie.transform.position, Vector2.zero), 2);
 
 		play.User1Fire();
@@ -151,7 +143,7 @@ public class GameTests {
 	[Fact]
 	public void TouchingThePlayerCostsAHeartAndAPunchKnocksTheZombieBack() {
 		Mgr_Play play = Play();
-		Wait(4.1f);
+		Program.Wait(4.1f);
 		Program.Hit(0, "Player");
 		Assert.Equal(2, Mgr_Play.heart);
 		Assert.Equal(0, Mgr_Play.score);
@@ -170,28 +162,28 @@ public class GameTests {
 		Engine.Frame(Step);
 		Assert.Equal(0.08f, Vector2.Distance(zombie.transform.position, at), 3);
 		Assert.Equal(10f, (zombie.transform.FindChild("oBody").eulerAngles.z - zombie.transform.eulerAngles.z + 360) % 360, 3);
-		Wait(0.9f);
+		Program.Wait(0.9f);
 		Assert.Contains(zombie, Engine.Roots);
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.DoesNotContain(zombie, Engine.Roots);
 	}
 
 	[Fact]
 	public void GameOverShowsOnceAfterTwoSecondsAndSavesOnlyABeatenBest() {
 		Mgr_Play play = Play(5);
-		Wait(4.1f);
+		Program.Wait(4.1f);
 		Mgr_Play.score = 30; Mgr_Play.heart = 1;
 		Program.Hit(0, "Player");
 		GameObject zombie = Clones("pfZombie").Single();
 		Vector3 at = zombie.transform.position;
-		Wait(1.9f);
+		Program.Wait(1.9f);
 		Assert.False(Shows("Canvas_PlayMenu"));
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.True(Shows("Canvas_PlayMenu"));
 		Assert.Equal(30, PlayerPrefs.GetInt("my_score"));
 		Assert.False(Shows("H1"));
 		GameObject.Find("Canvas_PlayMenu").SetActive(false);
-		Wait(2.1f);
+		Program.Wait(2.1f);
 		Assert.False(Shows("Canvas_PlayMenu"));
 		Assert.Equal(at, zombie.transform.position);
 		Assert.Single(Clones("pfZombie"));
@@ -203,7 +195,7 @@ public class GameTests {
 
 		Play(500);
 		Mgr_Play.score = 30; Mgr_Play.heart = 0;
-		Wait(2.1f);
+		Program.Wait(2.1f);
 		Assert.True(Shows("Canvas_PlayMenu"));
 		Assert.Equal(500, PlayerPrefs.GetInt("my_score"));
 	}
@@ -212,17 +204,17 @@ public class GameTests {
 	public void DoorsOpenEveryEightSecondsAndAlternateSides() {
 		Play();
 		Animator left = GameObject.Find("oDoorL").GetComponent<Animator>(), right = GameObject.Find("oDoorR").GetComponent<Animator>();
-		Wait(8.1f);
+		Program.Wait(8.1f);
 		Assert.Equal(1, left.GetInteger("Open"));
-		Wait(2.2f);
+		Program.Wait(2.2f);
 		Assert.Empty(Clones("pfHumanMan"));
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.Equal(1.44f, -Clones("pfHumanMan").Single().transform.position.x, 3);
-		Wait(1.6f);
+		Program.Wait(1.6f);
 		Assert.Equal(0, left.GetInteger("Open"));
-		Wait(4.1f);
+		Program.Wait(4.1f);
 		Assert.Equal(1, right.GetInteger("Open"));
-		Wait(2.4f);
+		Program.Wait(2.4f);
 		Assert.Equal(1.44f, Clones("pfHumanWoman").Single().transform.position.x, 3);
 		Assert.Single(Clones("pfHumanMan"));
 	}
@@ -263,13 +255,13 @@ public class GameTests {
 		Play();
 		Mgr_Play.score = 1234; Mgr_Play.cnt_ball = 10;
 		Engine.Frame(Step);
-		Assert.Equal("1 2 3 4", Digits("ScoreBoard"));
-		Assert.Equal("11 12 13 14", Digits("ScoreBoard_H"));
-		Assert.Equal("21 20", Digits("Score_Ball"));
-		Assert.Equal("25", Digits("Score_Bomb"));
+		Assert.Equal("1 2 3 4", Program.Digits("ScoreBoard"));
+		Assert.Equal("11 12 13 14", Program.Digits("ScoreBoard_H"));
+		Assert.Equal("21 20", Program.Digits("Score_Ball"));
+		Assert.Equal("25", Program.Digits("Score_Bomb"));
 		Mgr_Play.cnt_ball = 9;
 		Engine.Frame(Step);
-		Assert.Equal("29", Digits("Score_Ball"));
+		Assert.Equal("29", Program.Digits("Score_Ball"));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop and its static services: no Unity here. Engine is
-// the host's side (the scene's roots and the frame); the rest holds only what src/ calls.
+// the host's side (the scene's roots and the frame); the rest holds what src/ calls, and the keys
+// that the host holds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
