@@ -15,6 +15,8 @@ public class Score_Bomb : MonoBehaviour {
 	void DisplayScore(){
         string strScore = Mgr_Play.cnt_bomb.ToString();
         int LenStr = strScore.Length;
+        // Hides every slot first because the count falls, as on the shot board.
+        for (int i = 0; i < pfNumArr.Length; i++) { pfNumArr[i].SetActive(false); }
 			for (int i=0; i<LenStr; i++) {
                 pfNumArr[i].SetActive(true);
                 SpriteRenderer spRen = pfNumArr[i].GetComponent<SpriteRenderer>();

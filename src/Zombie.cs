@@ -33,10 +33,11 @@ public class Zombie : MonoBehaviour {
 	}
 	/// <summary>
 	/// Shots, bombs and contact with the player destroy the zombie at once. Only shots and bombs
-	/// add 10 points; contact with the player costs a heart instead.
+	/// add 10 points; contact with the player costs a heart instead. A punched zombie takes no more
+	/// touches.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col){
-        if (Mgr_Play.heart == 0) { return; }
+        if (Mgr_Play.heart == 0 || HitPunch) { return; }
 		if (col.tag == "Ball") {
 			AudioSource.PlayClipAtPoint (acDead, AudioPos);
 			AudioSource.PlayClipAtPoint (acDeadZom, AudioPos);

@@ -158,6 +158,9 @@ public class GameTests {
 		GameObject zombie = Clones("pfZombie").Single();
 		Program.Hit(0, "PUNCH");
 		Assert.Equal(10, Mgr_Play.score);
+		Program.Hit(0, "PUNCH");
+		Program.Hit(0, "Player");
+		Assert.Equal(new[] { 10, 2 }, new[] { Mgr_Play.score, Mgr_Play.heart });
 		Vector3 at = zombie.transform.position;
 		Engine.Frame(Step);
 		Assert.Equal(0.08f, Vector2.Distance(zombie.transform.position, at), 3);
@@ -259,9 +262,13 @@ public class GameTests {
 		Assert.Equal("11 12 13 14", Program.Digits("ScoreBoard_H"));
 		Assert.Equal("21 20", Program.Digits("Score_Ball"));
 		Assert.Equal("25", Program.Digits("Score_Bomb"));
-		Mgr_Play.cnt_ball = 9;
+		Mgr_Play.cnt_ball = 9; Mgr_Play.cnt_bomb = 10;
 		Engine.Frame(Step);
 		Assert.Equal("29", Program.Digits("Score_Ball"));
+		Assert.Equal("21 20", Program.Digits("Score_Bomb"));
+		Mgr_Play.cnt_bomb = 9;
+		Engine.Frame(Step);
+		Assert.Equal("29", Program.Digits("Score_Bomb"));
 	}
 
 	[Fact]
