@@ -22,7 +22,7 @@ public class Zombie : MonoBehaviour {
 		if (Mgr_Play.heart == 0) {return;}
 		if (HitPunch == false) {
 			v_diff = (User1.position - transform.position);
-			atan2 = Mathf.Atan2 (v_diff.y, v_diff.x) * 57.29578f;
+			atan2 = Mathf.Atan2 (v_diff.y, v_diff.x) * Mathf.Rad2Deg;
 			transform.rotation = Quaternion.Euler (0, 0, atan2 + 90);
 			transform.Translate (-Vector3.up * Time.deltaTime * speed);
 		} else {
