@@ -38,7 +38,7 @@ public class Mgr_Play : MonoBehaviour {
     public static int score, highscore;
     public static int cnt_bomb = 5;
     public static int cnt_ball = 40;
-    public static int currentZombie, heart = 3;
+    public static int currentZombie, heart = maxheart;
     private float ZombieSpawnDelay;
     public static int currentHuman;
     private float HumanSpawnDelay, DoorCurrentTime;
@@ -94,7 +94,7 @@ public class Mgr_Play : MonoBehaviour {
         // Unity returns 0 when the key has never been saved, so the first run starts with a best
         // score of 0.
         highscore = PlayerPrefs.GetInt("my_score");
-        heart = 3;
+        heart = maxheart;
         Canvas_PlayMenu.gameObject.SetActive(false);
         Canvas_PauseMenu.gameObject.SetActive(false);
         PlayGamesPlatform.Activate();
