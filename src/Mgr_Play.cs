@@ -394,8 +394,8 @@ public class Mgr_Play : MonoBehaviour {
 	/// 100 is full progress, which unlocks a standard achievement. Each successful report opens the
 	/// leaderboard UI.
 	/// </summary>
-	void AddAchieve(string AchieveID, float ShowType){
-		((PlayGamesPlatform)Social.Active).ReportProgress(AchieveID, ShowType, (bool success) => {
+	void AddAchieve(string AchieveID, float Progress){
+		((PlayGamesPlatform)Social.Active).ReportProgress(AchieveID, Progress, (bool success) => {
 			if(success){ShowLeaderBoard(); }});
 	}
 	void ShowLeaderBoard(){
