@@ -376,19 +376,18 @@ public class Mgr_Play : MonoBehaviour {
 	/// threshold is reported on each call, so a highscore of 1700 reports entries 0, 1 and 2.
 	/// </summary>
 	void CheckAchievements(){	
-        string strAchieve = string.Empty;
-		if (highscore >= 500) { strAchieve = AchiIdArr[0]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 1000) { strAchieve = AchiIdArr[1]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 1500) { strAchieve = AchiIdArr[2]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 2000) { strAchieve = AchiIdArr[3]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 2500) { strAchieve = AchiIdArr[4]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 3000) { strAchieve = AchiIdArr[5]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 3500) { strAchieve = AchiIdArr[6]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 4000) { strAchieve = AchiIdArr[7]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 4500) { strAchieve = AchiIdArr[8]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 5000) { strAchieve = AchiIdArr[9]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 5500) { strAchieve = AchiIdArr[10]; AddAchieve (strAchieve, 100f); }
-		if (highscore >= 6000) { strAchieve = AchiIdArr[11]; AddAchieve (strAchieve, 100f); }
+		if (highscore >= 500) { AddAchieve (AchiIdArr[0], 100f); }
+		if (highscore >= 1000) { AddAchieve (AchiIdArr[1], 100f); }
+		if (highscore >= 1500) { AddAchieve (AchiIdArr[2], 100f); }
+		if (highscore >= 2000) { AddAchieve (AchiIdArr[3], 100f); }
+		if (highscore >= 2500) { AddAchieve (AchiIdArr[4], 100f); }
+		if (highscore >= 3000) { AddAchieve (AchiIdArr[5], 100f); }
+		if (highscore >= 3500) { AddAchieve (AchiIdArr[6], 100f); }
+		if (highscore >= 4000) { AddAchieve (AchiIdArr[7], 100f); }
+		if (highscore >= 4500) { AddAchieve (AchiIdArr[8], 100f); }
+		if (highscore >= 5000) { AddAchieve (AchiIdArr[9], 100f); }
+		if (highscore >= 5500) { AddAchieve (AchiIdArr[10], 100f); }
+		if (highscore >= 6000) { AddAchieve (AchiIdArr[11], 100f); }
 	}
 	/// <summary>
 	/// 100 is full progress, which unlocks a standard achievement. Each successful report opens the
